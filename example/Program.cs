@@ -126,7 +126,7 @@ public static class Host
         drift.totalDriftPoints = values[2];
         drift.longestDrift = values[3];
         RankManager.instance.racerRanks = Enumerable.Range(1, rank)
-            .Select(r => r == rank ? new RacerRank { racer = statistics, speedRecord = values[4] } : new RacerRank()).ToArray();
+            .Select(r => new RacerRank { speedRecord = r == rank ? values[4] : 0 }).ToArray();
         statistics.FinishRace();
         results.SetActive(true);
     }

@@ -35,7 +35,6 @@ namespace RGSK
 
     public class RacerRank
     {
-        public Statistics racer;
         public float speedRecord;
     }
 

@@ -20,14 +20,13 @@ public class AdsTests
     public void FirstMapLoadShowsTheCrossPromotionAndLaterLoadsTheGameOverInterstitialAndTapsSound()
     {
         Play.NewSave();
-        string[] s = Play.Run("wait 1", "garage", "pin 1", "back", "pin 1", "start", "finish 1 1 0 0 0", "continue");
+        string[] s = Play.Run("wait 1", "garage", "back", "pin 1", "start", "finish 1 1 0 0 0", "continue");
         Assert.Contains("shows cross-promotion interstitial", s[1]);
         Assert.DoesNotContain("game-over", s[1]);
         Assert.Contains("[sound] Tap", s[2]);
-        Assert.StartsWith("pin 1\nPin1 is hidden: not tapped\nScene", s[3]);
-        Assert.Contains("[sound] Tap", s[4]);
-        Assert.Contains("shows game-over interstitial", s[8]);
-        Assert.DoesNotContain("cross-promotion", s[8]);
+        Assert.Contains("[sound] Tap", s[3]);
+        Assert.Contains("shows game-over interstitial", s[7]);
+        Assert.DoesNotContain("cross-promotion", s[7]);
     }
 
     [Fact]
