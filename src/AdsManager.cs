@@ -1,6 +1,8 @@
 using UnityEngine;
 using UnityStandardAssets.CrossPlatformInput;
 using System;
+using System.Collections;
+using System.IO;
 
 public class AdsManager : MonoBehaviour
 {
@@ -103,11 +105,11 @@ public class AdsManager : MonoBehaviour
     {
         // The store page link is built from this app's package identifier and goes on its own line
         // after the message.
-        ShareScreenshotWithText(socialMessage + "\n https://play.google.com/store/apps/details?id=" + Application.identifier);
+        StartCoroutine(ShareScreenshotWithText(socialMessage + "\n https://play.google.com/store/apps/details?id=" + Application.identifier));
 
     }
 
-    private void ShareScreenshotWithText(string text)
+    private IEnumerator ShareScreenshotWithText(string text)
     {
         // A timestamp to the second gives each capture its own file name.
         string screenShotName = "MineRio" + DateTime.Now.ToString("yyyy-MM-dd_HH-mm-ss") + ".png";
@@ -115,6 +117,11 @@ public class AdsManager : MonoBehaviour
         // With a bare file name, the capture is written under persistentDataPath on mobile, which
         // is why screenShotPath uses that folder.
         UnityEngine.ScreenCapture.CaptureScreenshot(screenShotName);
+        // The capture is written at the end of the frame or later, so the share waits for the file.
+        while (!File.Exists(screenShotPath))
+        {
+            yield return null;
+        }
         Share(text, screenShotPath, gameTitle, string.Empty);
 
     }

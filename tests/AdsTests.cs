@@ -59,6 +59,8 @@ public class AdsTests
         string image = Regex.Match(s[2], @"\[screenshot\] (\S+\.png)").Groups[1].Value;
         Assert.True(File.Exists(image));
         Assert.StartsWith(Application.persistentDataPath, image);
+        // The share waits for the capture, which is written at the end of the frame.
+        Assert.True(s[2].IndexOf("[screenshot]") < s[2].IndexOf("[share sheet]"));
         Assert.Contains("android.intent.action.SEND image/png, image file://" + image + ", text: I am racing through 30 levels. Race me!\n"
             + " https://play.google.com/store/apps/details?id=" + Application.identifier, s[2]);
     }
