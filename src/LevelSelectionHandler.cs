@@ -64,7 +64,7 @@ public class LevelSelectionHandler : MonoBehaviour
         {
             if (index != i)
             {
-                allLevels[i].levelDetails.SetActive(false);
+                allLevels[i].ShowDetails(false);
             }
             // Every pin goes back under this transform before the chosen one is moved.
             allLevels[i].GetComponent<RectTransform>().SetParent(transform);
