@@ -156,19 +156,25 @@ public class NativeMediation : MonoBehaviour
     }
 
     /// <summary>
-    /// Chartboost onPause is sent on every pause change, both pausing and resuming.
+    /// Chartboost onPause is sent when the app is paused.
     /// </summary>
     void OnApplicationPause(bool pause)
     {
-        OnPauseForChartboost();
+        if (pause)
+        {
+            OnPauseForChartboost();
+        }
     }
 
     /// <summary>
-    /// onResume is sent on every focus change, gained or lost.
+    /// onResume is sent when the app gains focus.
     /// </summary>
     void OnApplicationFocus(bool focus)
     {
-        OnResumeForChartboost();
+        if (focus)
+        {
+            OnResumeForChartboost();
+        }
     }
 
     /// <summary>
