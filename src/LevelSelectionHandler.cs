@@ -101,8 +101,8 @@ public class LevelSelectionHandler : MonoBehaviour
     {
         loading.SetActive(true);
         // Scene names must follow "Level" + number, e.g. level 2 loads "Level2".
-        string scenceName = "Level" + selectedLevel;
-        SceneManager.LoadSceneAsync(scenceName);
+        string sceneName = "Level" + selectedLevel;
+        SceneManager.LoadSceneAsync(sceneName);
     }
 
     public void OnClickGarage()
